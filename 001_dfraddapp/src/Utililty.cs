@@ -52,6 +52,20 @@ namespace dfraddapp
 
         public static bool ReadRegistry(RegistryRoot root, string path, string name, ref string value)
         {
+            object data = null;
+            if (!ReadRegistry(root, path, name, ref data))
+            {
+                return false;
+            }
+            value = data.ToString();
+            return true;
+        }
+
+        /// <summary>
+        /// The value as stored, of whatever kind. A null or empty name is the key's default value.
+        /// </summary>
+        public static bool ReadRegistry(RegistryRoot root, string path, string name, ref object value)
+        {
             try
             {
                 using (RegistryKey key = GetRootKey(root).OpenSubKey(path))
@@ -61,7 +75,7 @@ namespace dfraddapp
                     {
                         return false;
                     }
-                    value = data.ToString();
+                    value = data;
                     return true;
                 }
             }
@@ -72,9 +86,10 @@ namespace dfraddapp
         }
 
         /// <summary>
-        /// With create set, a missing key is made first; otherwise the key must exist.
+        /// Stored as the value's own kind: a string, or a DWORD for an int. With create set, a
+        /// missing key is made first; otherwise the key must exist.
         /// </summary>
-        public static bool WriteRegistry(RegistryRoot root, string path, string name, string value, bool create)
+        public static bool WriteRegistry(RegistryRoot root, string path, string name, object value, bool create)
         {
             try
             {

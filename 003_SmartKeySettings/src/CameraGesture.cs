@@ -1,4 +1,5 @@
 using System;
+using dfraddapp;
 using System.Diagnostics;
 
 namespace SmartKeySettings

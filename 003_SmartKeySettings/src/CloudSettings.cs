@@ -1,4 +1,5 @@
 using System;
+using dfraddapp;
 using System.Collections.Generic;
 using System.Windows;
 

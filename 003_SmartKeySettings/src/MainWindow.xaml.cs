@@ -1,4 +1,5 @@
 using System;
+using dfraddapp;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -365,7 +366,7 @@ namespace SmartKeySettings
                 runcamerasettings.Text = camerasettings.Label;
                 lblcamerasettingsdesc.Text = camerasettings.Description;
                 // Any Winver other than WIN7 gets the single-mode W8 layout.
-                if (WINVER.WIN7 == camerasettings.Winver)
+                if (WindowsVer.Win7 == camerasettings.Winver)
                 {
                     stkcamerasettingslayoutW7.Visibility = Visibility.Visible;
                     stkcamerasettingslayoutW8.Visibility = Visibility.Hidden;

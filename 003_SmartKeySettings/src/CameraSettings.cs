@@ -1,0 +1,131 @@
+using System;
+using dfraddapp;
+using System.Diagnostics;
+
+namespace SmartKeySettings
+{
+    /// <summary>
+    /// Camera settings. The camera program's path and the tab's texts are read from HKLM,
+    /// ShowMessage is kept per user in HKCU, and Hide is read once at construction.
+    /// </summary>
+    class CameraSettings
+    {
+        private const string machinepath = @"Software\Evritra\SmartKey\CameraSettings";
+
+        private string apppath;
+        private string message;
+        public string Message
+        {
+            get { return message; }
+        }
+        private string label;
+        /// <summary>
+        /// The text of the link that starts the camera program.
+        /// </summary>
+        public string Label
+        {
+            get { return label; }
+        }
+        private string description;
+        public string Description
+        {
+            get { return description; }
+        }
+        private WindowsVer winver;
+        public WindowsVer Winver
+        {
+            get { return winver; }
+        }
+        private bool showmessage;
+        public bool ShowMessage
+        {
+            get { return showmessage; }
+            set { showmessage = value; }
+        }
+        private bool hide;
+        public bool Hide
+        {
+            get { return hide; }
+        }
+
+        public CameraSettings()
+        {
+            showmessage = false;
+            hide = IsHide();
+            winver = GetWindowsVersion(Environment.OSVersion.Version);
+        }
+
+        /// <summary>
+        /// Windows 7 is 6.1 and Windows 8 is 6.2; anything later counts as 8.1.
+        /// </summary>
+        private static WindowsVer GetWindowsVersion(Version version)
+        {
+            if (version < new Version(6, 2))
+            {
+                return WindowsVer.Win7;
+            }
+            if (version < new Version(6, 3))
+            {
+                return WindowsVer.Win8;
+            }
+            return WindowsVer.Win8_1;
+        }
+
+        /// <summary>
+        /// Each field is set only when its read succeeds.
+        /// </summary>
+        public void GetDefaultSettings()
+        {
+            string value = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "AppPath", ref value))
+            {
+                apppath = value;
+            }
+            string value1 = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Message", ref value1))
+            {
+                message = value1;
+            }
+            string value2 = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Label", ref value2))
+            {
+                label = value2;
+            }
+            string value3 = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Description", ref value3))
+            {
+                description = value3;
+            }
+            Int32 value4 = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, machinepath, "ShowMessage", ref value4))
+            {
+                showmessage = Convert.ToBoolean(value4);
+            }
+        }
+
+        public void LaunchApp()
+        {
+            // A missing path makes Start throw, and the exception is swallowed.
+            try
+            {
+                Process.Start(apppath);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public bool SetMessageValue()
+        {
+            // Stored as DWORD 1 or 0.
+            return Utililty.WriteRegistry(RegistryRoot.HKCU, machinepath, "ShowMessage", Convert.ToInt32(showmessage));
+        }
+
+        private bool IsHide()
+        {
+            // Hidden only when the HKLM value exists and is nonzero.
+            Int32 value = 0;
+            return Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Hide", ref value) && Convert.ToBoolean(value);
+        }
+    }
+}
