@@ -1,6 +1,5 @@
 using System;
 using dfraddapp;
-using System.Diagnostics;
 
 namespace SmartKeySettings
 {
@@ -111,28 +110,17 @@ namespace SmartKeySettings
             return retval;
         }
 
+        /// <summary>
+        /// A failed start is ignored, as for the camera's launches.
+        /// </summary>
         public void LaunchEaseOfUseCenter()
         {
-            LaunchControlPanel(easeofusecenterarg);
+            Utililty.LaunchProcess(controlpanel, easeofusecenterarg);
         }
 
         public void LaunchHighContrastSettings()
         {
-            LaunchControlPanel(highcontrastarg);
-        }
-
-        /// <summary>
-        /// A failed start is swallowed, as for the camera's launches.
-        /// </summary>
-        private void LaunchControlPanel(string arguments)
-        {
-            try
-            {
-                Process.Start(controlpanel, arguments);
-            }
-            catch (Exception)
-            {
-            }
+            Utililty.LaunchProcess(controlpanel, highcontrastarg);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using dfraddapp;
-using System.Diagnostics;
 
 namespace SmartKeySettings
 {
@@ -103,16 +102,12 @@ namespace SmartKeySettings
             }
         }
 
+        /// <summary>
+        /// A failed start, a missing path included, is ignored.
+        /// </summary>
         public void LaunchApp()
         {
-            // A missing path makes Start throw, and the exception is swallowed.
-            try
-            {
-                Process.Start(apppath);
-            }
-            catch (Exception)
-            {
-            }
+            Utililty.LaunchProcess(apppath, null);
         }
 
         public bool SetMessageValue()

@@ -103,13 +103,17 @@ namespace SmartKeySettings
         {
             string apppath = null;
             string keyname = @"Software\Evritra\SmartKey\Application\" + setting + "\\" + appname;
-            if (!ReadRegistry(RegistryRoot.HKCU, keyname, RegPath.apppathname, ref apppath))
-            {
-                return false;
-            }
+            return ReadRegistry(RegistryRoot.HKCU, keyname, RegPath.apppathname, ref apppath) && LaunchProcess(apppath, null);
+        }
+
+        /// <summary>
+        /// Starts a program; false where it does not start, a missing path included.
+        /// </summary>
+        public static bool LaunchProcess(string path, string arguments)
+        {
             try
             {
-                Process.Start(apppath);
+                Process.Start(path, arguments);
                 return true;
             }
             catch (Exception)

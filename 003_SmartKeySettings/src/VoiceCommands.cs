@@ -1,6 +1,5 @@
 using System;
 using dfraddapp;
-using System.Diagnostics;
 
 namespace SmartKeySettings
 {
@@ -97,27 +96,17 @@ namespace SmartKeySettings
             }
         }
 
+        /// <summary>
+        /// As for the camera, a failed start, a missing path included, is ignored.
+        /// </summary>
         public void LaunchDragon()
         {
-            // As for the camera, a missing path makes Start throw, and the exception is swallowed.
-            try
-            {
-                Process.Start(dainstallpath);
-            }
-            catch (Exception)
-            {
-            }
+            Utililty.LaunchProcess(dainstallpath, null);
         }
 
         public void LaunchDragonInstaller()
         {
-            try
-            {
-                Process.Start(dainstallerpath);
-            }
-            catch (Exception)
-            {
-            }
+            Utililty.LaunchProcess(dainstallerpath, null);
         }
 
         public bool SetMessageValue()
