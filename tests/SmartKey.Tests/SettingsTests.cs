@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using System.Text;
 using dfraddapp;
 using Microsoft.Win32;
 using SmartKeySettings;
@@ -217,6 +219,14 @@ namespace SmartKey.Tests
             Assert.False(Utililty.LaunchApplication("Missing", Setting.Cloud));
             Set(Registry.CurrentUser, @"Application\Cloud\Broken", "AppPath", "/nonexistent/program");
             Assert.False(Utililty.LaunchApplication("Broken", Setting.Cloud));
+        }
+
+        [Fact]
+        public void TheHelpFileBesideTheProgramHoldsTheLinkedTopics()
+        {
+            string directory = Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(Utililty.GetPath(), Utililty.helpfile)));
+            Assert.Contains("/endynmode.htm", directory);
+            Assert.Contains("/layflat.htm", directory);
         }
     }
 }
