@@ -41,6 +41,11 @@ namespace dfraddapp
             LocalizeStrings();
 
             InitGUI();
+            // InitGUI has closed the window when no mode was given, so nothing more is set up.
+            if (rowtype == RowType.None)
+            {
+                return;
+            }
 
             // Any user preference change re-runs SetWindowColors, so switching high contrast on or
             // off restyles the open dialog.
@@ -198,10 +203,11 @@ namespace dfraddapp
                 }
             }
 
-            // If no mode specified on command line, close.
+            // If no mode specified on command line, close and build nothing.
             if (rowtype == RowType.None)
             {
                 Close();
+                return;
             }
 
             // enum mode type

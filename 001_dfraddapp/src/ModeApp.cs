@@ -332,6 +332,12 @@ namespace dfraddapp
                     }
                 }
             }
+
+            // The list keeps only names and paths, so every process handle is released here.
+            foreach (Process process in procs)
+            {
+                process.Dispose();
+            }
             return modeapps;
         }
 
