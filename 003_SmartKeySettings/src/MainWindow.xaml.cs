@@ -71,8 +71,8 @@ namespace SmartKeySettings
         const int minwidth = 1024;
         const int minheight = 608;
         /// <summary>
-        /// minscreenheight is below minheight. Screens 600 or more high keep the 608 minimum window
-        /// height, and only shorter screens make the window take the work-area height.
+        /// minscreenheight is below minheight. Screens more than 600 high keep the 608 minimum window
+        /// height, and screens 600 high or shorter make the window take the work-area height.
         /// </summary>
         const int minscreenheight = 600;
         /// <summary>
@@ -807,8 +807,8 @@ namespace SmartKeySettings
         /// The maximum size always follows the work area. With an external monitor, the window
         /// keeps its 1024 x 608 minimum and sizes to its content. Otherwise each axis is tested on
         /// its own against the primary screen in device-independent units. On an 800 x 600 screen
-        /// the width is below 1024, so the window fills the work-area width, drops its minimum
-        /// width and switches to manual sizing at the work-area corner.
+        /// the width is below 1024 and the height at most 600, so the window fills the work area,
+        /// drops its minimum width and height and switches to manual sizing at the work-area corner.
         /// </summary>
         private void SupportLowDPI()
         {
@@ -835,7 +835,7 @@ namespace SmartKeySettings
             {
                 this.MinWidth = minwidth;
             }
-            if (SystemParameters.PrimaryScreenHeight < minscreenheight)
+            if (SystemParameters.PrimaryScreenHeight <= minscreenheight)
             {
                 this.Height = workarea.Height;
                 this.MinHeight = 0;
@@ -885,7 +885,7 @@ namespace SmartKeySettings
                 this.Resources["BorderColor"] = SystemColors.WindowFrameBrush;
                 this.Resources["BorderBrushColor"] = (SolidColorBrush)new BrushConverter().ConvertFrom("#B8B8B8");
                 this.Resources["TableBackgroundColor"] = System.Windows.SystemColors.WindowTextBrush;
-                this.Resources["TableForegroundColor"] = System.Windows.SystemColors.WindowTextBrush;
+                this.Resources["TableForegroundColor"] = System.Windows.SystemColors.WindowBrush;
                     this.Resources["ListTextColor"] = System.Windows.SystemColors.WindowTextBrush;
                 this.Resources["TableBorderColor"] = SystemColors.WindowFrameBrush;
                 this.Resources["GestureTableBackgroundColor"] = SystemColors.WindowBrush;
@@ -980,7 +980,7 @@ namespace SmartKeySettings
                         this.Resources["UpDownImg"] = new BitmapImage(new Uri("/dfrcfg;component/Assets/up and down_white.png", UriKind.Relative));
                         this.Resources["MuteImg"] = new BitmapImage(new Uri("/dfrcfg;component/Assets/mute_white.png", UriKind.Relative));
                         this.Resources["HoldImg"] = new BitmapImage(new Uri("/dfrcfg;component/Assets/hold_white.png", UriKind.Relative));
-                        this.Resources["GrabImg"] = new BitmapImage(new Uri("/dfrcfg;component/Assets/grab.png", UriKind.Relative));
+                        this.Resources["GrabImg"] = new BitmapImage(new Uri("/dfrcfg;component/Assets/grab_white.png", UriKind.Relative));
                         this.Resources["HandMoveImg"] = new BitmapImage(new Uri("/dfrcfg;component/Assets/hand_tracking_white.png", UriKind.Relative));
 
                         if (launchoption == Setting.CameraPrivateMode)
@@ -1575,16 +1575,19 @@ namespace SmartKeySettings
                         appinstance.EnableRaisingEvents = true;
                         appinstance.StartInfo.FileName = cmd;
                         appinstance.StartInfo.Arguments = paras;
-                        appinstance.Start();
+                        // One handler, attached before Start so that a quick exit is not missed.
+                        appinstance.Exited -= appinstance_Exited;
                         appinstance.Exited += new EventHandler(appinstance_Exited);
+                        appinstance.Start();
                         e.Handled = true;
                     }
             }
             catch (Exception ex)
             {
-                // After a failed launch the window is made usable again.
+                // After a failed launch the window is made usable again, and the user is told why.
                 this.IsHitTestVisible = true;
                 isaddappsshown = false;
+                MessageBox.Show(this, ex.Message, Properties.Resources.streditapptip, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

@@ -443,7 +443,7 @@ namespace SmartKeySettings
                         webconferencerow.QuickAccess = true;
                         break;
                     default:
-                        homerow.Default = true;
+                        homerow.QuickAccess = true;
                         break;
                 }
                 // Reading settings here lets the registry Order replace the constructor's built-in
@@ -453,14 +453,13 @@ namespace SmartKeySettings
                 webbrowserrow.GetDefaultSettings();
                 webconferencerow.GetDefaultSettings();
 
-                // SortedList keys on Order. If two rows share an Order, Add throws. The catch
-                // below then returns the collection still empty, because no row is added before
-                // this point.
+                // SortedList keys on Order, then on the row type, so that two rows sharing an
+                // Order are both kept and the keys stay unique.
                 SortedList rowsortedlist = new SortedList();
-                rowsortedlist.Add(homerow.Order, homerow.Type);
-                rowsortedlist.Add(functionrow.Order, functionrow.Type);
-                rowsortedlist.Add(webbrowserrow.Order, webbrowserrow.Type);
-                rowsortedlist.Add(webconferencerow.Order, webconferencerow.Type);
+                rowsortedlist.Add(Tuple.Create(homerow.Order, homerow.Type), homerow.Type);
+                rowsortedlist.Add(Tuple.Create(functionrow.Order, functionrow.Type), functionrow.Type);
+                rowsortedlist.Add(Tuple.Create(webbrowserrow.Order, webbrowserrow.Type), webbrowserrow.Type);
+                rowsortedlist.Add(Tuple.Create(webconferencerow.Order, webconferencerow.Type), webconferencerow.Type);
 
                 // GetByIndex walks the keys in ascending Order, so the collection comes out in
                 // display order.
