@@ -30,7 +30,7 @@ namespace SmartKeySettings
 
         ObservableCollection<Row> rows;
         ObservableCollection<CloudApp> cloudapps;
-        Dispatcher dispathcher = null;
+        Dispatcher dispatcher = null;
         /// <summary>Raised when a property on this object has a new value.</summary>
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
@@ -102,7 +102,7 @@ namespace SmartKeySettings
             ShowSplashScreen();
             // Captured here on the UI thread so that appinstance_Exited, which runs on another
             // thread, can marshal its updates back.
-            dispathcher = Dispatcher.CurrentDispatcher;
+            dispatcher = Dispatcher.CurrentDispatcher;
             // Display and user-preference changes re-run the sizing and colour logic, so a
             // resolution change or a switch into or out of high contrast is picked up while the
             // window is open.
@@ -245,7 +245,7 @@ namespace SmartKeySettings
 
             // Hidden rather than Collapsed keeps the panel's layout space when XL opt mode is
             // unsupported.
-            if (rowsettings.XLOPtModeSupported)
+            if (rowsettings.XLOptModeSupported)
             {
                 this.stkxloptmode.Visibility = Visibility.Visible;
             }
@@ -575,9 +575,9 @@ namespace SmartKeySettings
         private void ShowSplashScreen()
         {
             this.Hide();
-            About s = new About();
-            s.Show();
-            s.Activate();
+            About splash = new About();
+            splash.Show();
+            splash.Activate();
             DateTime start = DateTime.Now;
             this.InitializeComponent();
             // LocalizeStrings must follow InitializeComponent, which creates the named controls.
@@ -587,15 +587,15 @@ namespace SmartKeySettings
             this.LocalizeStrings();
             this.InitGUI();
             DateTime end = DateTime.Now;
-            TimeSpan ellapsed = end - start;
-            if (ellapsed < TimeSpan.FromSeconds(3))
+            TimeSpan elapsed = end - start;
+            if (elapsed < TimeSpan.FromSeconds(3))
             {
-                TimeSpan splashTime = TimeSpan.FromSeconds(3) - ellapsed;
+                TimeSpan splashTime = TimeSpan.FromSeconds(3) - elapsed;
                 // The sleep blocks the UI thread, so neither window repaints or takes input until
                 // it returns.
                 System.Threading.Thread.Sleep(splashTime);
             }
-            s.Close();
+            splash.Close();
             this.Show();
             this.Activate();
             
@@ -1007,7 +1007,7 @@ namespace SmartKeySettings
                 this.Resources["ListBackgroundColor"] = (SolidColorBrush)new BrushConverter().ConvertFrom("#EAEAEA");
                 this.Resources["ListSelectedBackgroundColor"] = (SolidColorBrush)new BrushConverter().ConvertFrom("#FFFFFF");
                 this.Resources["ListDefaultBackgroundColor"] = (SolidColorBrush)new BrushConverter().ConvertFrom("#FFD3E0E8");
-                this.Resources["MainStartColor"] = (Color)ColorConverter.ConvertFromString("#DCDCDC"); ;
+                this.Resources["MainStartColor"] = (Color)ColorConverter.ConvertFromString("#DCDCDC");
                 this.Resources["MainStopColor"] = (Color)ColorConverter.ConvertFromString("#888888");
                 this.Resources["BorderColor"] = (SolidColorBrush)new BrushConverter().ConvertFrom("#D5D5D5");
                 this.Resources["BorderBrushColor"] = (SolidColorBrush)new BrushConverter().ConvertFrom("#B8B8B8");
@@ -1124,7 +1124,7 @@ namespace SmartKeySettings
                 {
                     rowsettings.LayFlatMode = false;
                 }
-                if (rowsettings.XLOPtModeSupported) { 
+                if (rowsettings.XLOptModeSupported) { 
                 if (this.rowadvxloptmodecheck.IsChecked == true)
                 {
                     rowsettings.XLOptMode = true;
@@ -1300,22 +1300,22 @@ namespace SmartKeySettings
             {
                 helpfile = Utililty.GetPath() + "\\" + Utililty.helpfile;
             }
-            String keyworkLink = "";
+            String topicLink = "";
             switch (link.Name)
             {
                 case "hyplnkrowdynamicmode":
-                    keyworkLink = "dfrcfg.chm::/endynmode.htm";
+                    topicLink = "dfrcfg.chm::/endynmode.htm";
                     break;
                 case "hyplnklayflatmode":
-                    keyworkLink = "dfrcfg.chm::/layflat.htm";
+                    topicLink = "dfrcfg.chm::/layflat.htm";
                     break;
                 case "hyplnkdynamicmode":
-                    keyworkLink = "dfrcfg.chm::/endynmode.htm";
+                    topicLink = "dfrcfg.chm::/endynmode.htm";
                     break;
                 default: break;
             }
 
-            System.Windows.Forms.Help.ShowHelp(null, helpfile, System.Windows.Forms.HelpNavigator.Topic, keyworkLink);
+            System.Windows.Forms.Help.ShowHelp(null, helpfile, System.Windows.Forms.HelpNavigator.Topic, topicLink);
             e.Handled = true;
         }
 
@@ -1329,7 +1329,7 @@ namespace SmartKeySettings
             {
                 cameragesture.LaunchEyeSightTutorial();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             finally
@@ -1546,12 +1546,12 @@ namespace SmartKeySettings
             this.imgX.Source = (BitmapImage)this.Resources["CloseImg"];
         }
 
-        private void btneditapp_Click(object sender1, RoutedEventArgs e)
+        private void btneditapp_Click(object sender, RoutedEventArgs e)
         {
             try
             {
                 Row target = null;
-                Button button = (Button)sender1;
+                Button button = (Button)sender;
                 string name = (string)button.GetValue(AutomationProperties.NameProperty);
                 foreach (var item in rows)
                 {
@@ -1600,7 +1600,7 @@ namespace SmartKeySettings
         {
             try
             {
-                dispathcher.Invoke(() =>
+                dispatcher.Invoke(() =>
                 {
                     this.IsHitTestVisible = true;
                     isaddappsshown = false;
@@ -1611,7 +1611,7 @@ namespace SmartKeySettings
 
                 });
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

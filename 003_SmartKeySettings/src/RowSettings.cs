@@ -62,7 +62,7 @@ namespace SmartKeySettings
                     xloptmode = ExcelOptimizationMode.Off;
             }
         }
-        public bool XLOPtModeSupported
+        public bool XLOptModeSupported
         {
             get
             {

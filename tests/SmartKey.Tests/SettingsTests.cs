@@ -50,14 +50,14 @@ namespace SmartKey.Tests
             Assert.False(loaded.LayFlatMode);
             Assert.Equal(RowType.WebConference, loaded.QuickAccess);
             Assert.Equal(RowType.Function, loaded.DefaultRow);
-            Assert.False(loaded.XLOPtModeSupported);
+            Assert.False(loaded.XLOptModeSupported);
             Assert.Null(Get(Registry.CurrentUser, "Row", "ExcelOptimizationMode"));
 
             loaded.XLOptMode = true;
             loaded.SetCurrentValues();
             RowSettings reloaded = new RowSettings();
             reloaded.GetDefaultSettings();
-            Assert.True(reloaded.XLOPtModeSupported);
+            Assert.True(reloaded.XLOptModeSupported);
             Assert.True(reloaded.XLOptMode);
         }
 
