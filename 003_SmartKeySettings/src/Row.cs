@@ -127,8 +127,7 @@ namespace SmartKeySettings
         /// </summary>
         public override string ToString()
         {
-            String rowname = name + Properties.Resources.straccessrow;
-            return rowname;
+            return name + Properties.Resources.straccessrow;
         }
         /// <summary>
         /// Each name is followed by one space, so ["a", "b"] gives "a b " and an empty list gives
@@ -155,8 +154,7 @@ namespace SmartKeySettings
         {
             get
             {
-                String showname = "Show " + name;
-                return showname;
+                return "Show " + name;
             }
         }
         public event PropertyChangedEventHandler PropertyChanged;
@@ -209,7 +207,6 @@ namespace SmartKeySettings
             quickaccessname = Properties.Resources.straccessrowquickaccess + " " + name + Properties.Resources.straccessrow;
             autochangeaccessname = Properties.Resources.straccessrowautochange + " " + name + Properties.Resources.straccessrow;
             editautochangeaccessname = (Properties.Resources.streditapptip) + " for " + name;
-            Uri uri = new Uri("ms:appx");
             autochangeapp = Properties.Resources.strautochangeapp;
 
             // The built-in order is Home, WebBrowser, WebConference, Function. An unknown type
@@ -271,49 +268,49 @@ namespace SmartKeySettings
         /// </summary>
         private string GetAppRegistryPath()
         {
-            string rowname = "Windows";
+            string path = "Windows";
 
             switch (type)
             {
                 case RowType.Home:
-                    rowname = @"Software\Evritra\SmartKey\Application\Row\Home";
+                    path = @"Software\Evritra\SmartKey\Application\Row\Home";
                     break;
                 case RowType.Function:
-                    rowname = @"Software\Evritra\SmartKey\Application\Row\Function";
+                    path = @"Software\Evritra\SmartKey\Application\Row\Function";
                     break;
                 case RowType.WebBrowser:
-                    rowname = @"Software\Evritra\SmartKey\Application\Row\WebBrowser";
+                    path = @"Software\Evritra\SmartKey\Application\Row\WebBrowser";
                     break;
                 case RowType.WebConference:
-                    rowname = @"Software\Evritra\SmartKey\Application\Row\WebConference";
+                    path = @"Software\Evritra\SmartKey\Application\Row\WebConference";
                     break;
                 default:
                     break;
             }
-            return rowname;
+            return path;
         }
         private string GetRegistryPath()
         {
-            string rowname = "Windows";
+            string path = "Windows";
 
             switch (type)
             {
                 case RowType.Home:
-                    rowname = @"Software\Evritra\SmartKey\Row\Home";
+                    path = @"Software\Evritra\SmartKey\Row\Home";
                     break;
                 case RowType.Function:
-                    rowname = @"Software\Evritra\SmartKey\Row\Function";
+                    path = @"Software\Evritra\SmartKey\Row\Function";
                     break;
                 case RowType.WebBrowser:
-                    rowname = @"Software\Evritra\SmartKey\Row\WebBrowser";
+                    path = @"Software\Evritra\SmartKey\Row\WebBrowser";
                     break;
                 case RowType.WebConference:
-                    rowname = @"Software\Evritra\SmartKey\Row\WebConference";
+                    path = @"Software\Evritra\SmartKey\Row\WebConference";
                     break;
                 default:
                     break;
             }
-            return rowname;
+            return path;
         }
         /// <summary>
         /// A value is overwritten only when its read succeeds, so missing registry entries keep the
@@ -324,18 +321,18 @@ namespace SmartKeySettings
         public void GetDefaultSettings()
         {
             int order_val = 0;
-            string regcmd = GetRegistryPath();
-            string applist = GetAppRegistryPath();
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, regcmd, "Order", ref order_val))
+            string registrypath = GetRegistryPath();
+            string applistpath = GetAppRegistryPath();
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, registrypath, "Order", ref order_val))
                 order = (RowOrder)(order_val);
             int showrow_val = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, regcmd, "Show", ref showrow_val))
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, registrypath, "Show", ref showrow_val))
                 show = Convert.ToBoolean(showrow_val);
             List<string> appsubkeys = new List<string>();
-            if (Utililty.GetSubKeyList(RegistryRoot.HKCU, Setting.Row, applist, ref appsubkeys))
+            if (Utililty.GetSubKeyList(RegistryRoot.HKCU, Setting.Row, applistpath, ref appsubkeys))
                 applicationlist = appsubkeys;
             string currentapp = "";
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, applist, null, ref currentapp))
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, applistpath, null, ref currentapp))
                 defaultapp = currentapp; //default app
         }
         /// <summary>
@@ -345,16 +342,15 @@ namespace SmartKeySettings
         public bool SetCurrentValues()
         {
             bool retval = true;
-            string current_app = defaultapp;
-            string registry_cmd = GetRegistryPath();
-            string cmd = GetAppRegistryPath();
-            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, cmd, null, current_app))
+            string registrypath = GetRegistryPath();
+            string applistpath = GetAppRegistryPath();
+            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, applistpath, null, defaultapp))
                 retval = false;
             int show_val = Convert.ToInt32(show);
-            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, registry_cmd, "Show", show_val))
+            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, registrypath, "Show", show_val))
                 retval = false;
             int order_val = Convert.ToInt32(order);
-            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, registry_cmd, "Order", order_val))
+            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, registrypath, "Order", order_val))
                 retval = false;
             return retval;
 
@@ -368,9 +364,9 @@ namespace SmartKeySettings
         {
             try
             {
-                String newcmd = GetAppRegistryPath();
+                String applistpath = GetAppRegistryPath();
                 List<string> appsubkeys = new List<string>();
-                if (Utililty.GetSubKeyList(RegistryRoot.HKCU, Setting.Row, newcmd, ref appsubkeys))
+                if (Utililty.GetSubKeyList(RegistryRoot.HKCU, Setting.Row, applistpath, ref appsubkeys))
                 {
                     applicationlist.Clear();
                     applicationlist = appsubkeys;
@@ -380,10 +376,10 @@ namespace SmartKeySettings
                 string defaultapp = "";
                 if (appsubkeys.Count() > 0)
                     defaultapp = appsubkeys[0];
-                if (Utililty.WriteRegistry(RegistryRoot.HKCU, newcmd, null, defaultapp))
+                if (Utililty.WriteRegistry(RegistryRoot.HKCU, applistpath, null, defaultapp))
                 {
                     string appvalue = "";
-                    if (Utililty.ReadRegistry(RegistryRoot.HKCU, newcmd, null, ref appvalue))
+                    if (Utililty.ReadRegistry(RegistryRoot.HKCU, applistpath, null, ref appvalue))
                         this.DefaultApp = appvalue;
                 }
             }
@@ -464,7 +460,7 @@ namespace SmartKeySettings
                 // GetByIndex walks the keys in ascending Order, so the collection comes out in
                 // display order.
                 for (int i = 0; i < rowsortedlist.Count; i++)
-                {//will retrieveavlues in order
+                {//will retrieve values in order
                     RowType rowtype = (RowType)rowsortedlist.GetByIndex(i);
                     switch (rowtype)
                     {
