@@ -53,24 +53,24 @@ namespace SmartKeySettings
             {
                 registrypath = @"Software\eyeSight\eyeSightPC";
             }
-            string value = null;
+            string installpathvalue = null;
             // Each field is set only when its read succeeds. Otherwise it keeps its earlier value,
             // null if never read.
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "CommandPath", ref value))
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "CommandPath", ref installpathvalue))
             {
-                esinstallpath = value;
+                esinstallpath = installpathvalue;
             }
-            string value1 = null;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "SettingPanelPath", ref value1))
+            string tutorialpathvalue = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "SettingPanelPath", ref tutorialpathvalue))
             {
-                estutorialpath = value1;
+                estutorialpath = tutorialpathvalue;
             }
 
-            Int32 value3 = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, @"Software\Evritra\SmartKey\Camera", "ShowMessage", ref value3))
+            Int32 showvalue = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, @"Software\Evritra\SmartKey\Camera", "ShowMessage", ref showvalue))
             {
                 // Any nonzero DWORD counts as true.
-                showmessage = Convert.ToBoolean(value3);
+                showmessage = Convert.ToBoolean(showvalue);
             }
         }
         public void LaunchEyeSight()
@@ -80,8 +80,7 @@ namespace SmartKeySettings
             try
             {
                 Process startprocess = new Process();
-                string path = esinstallpath;
-                startprocess.StartInfo.FileName = path;
+                startprocess.StartInfo.FileName = esinstallpath;
                 startprocess.Start();
             }
             catch (Exception)
@@ -93,8 +92,7 @@ namespace SmartKeySettings
             try
             {
                 Process startprocess = new Process();
-                string path = estutorialpath;
-                startprocess.StartInfo.FileName = path;
+                startprocess.StartInfo.FileName = estutorialpath;
                 // The tutorial is the settings-panel program started with /tutorial.
                 startprocess.StartInfo.Arguments = tutorialarg;
                 startprocess.Start();
@@ -108,8 +106,7 @@ namespace SmartKeySettings
         /// </summary>
         public bool SetCurrentValues()
         {
-            bool retstatus = true;
-            return retstatus;
+            return true;
         }
         public bool SetMessageValue()
         {

@@ -9,7 +9,7 @@ namespace SmartKeySettings
     /// </summary>
     class CameraSettings
     {
-        private const string machinepath = @"Software\Evritra\SmartKey\CameraSettings";
+        private const string registrypath = @"Software\Evritra\SmartKey\CameraSettings";
 
         private string apppath;
         private string message;
@@ -75,30 +75,30 @@ namespace SmartKeySettings
         /// </summary>
         public void GetDefaultSettings()
         {
-            string value = null;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "AppPath", ref value))
+            string apppathvalue = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "AppPath", ref apppathvalue))
             {
-                apppath = value;
+                apppath = apppathvalue;
             }
-            string value1 = null;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Message", ref value1))
+            string messagevalue = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "Message", ref messagevalue))
             {
-                message = value1;
+                message = messagevalue;
             }
-            string value2 = null;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Label", ref value2))
+            string labelvalue = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "Label", ref labelvalue))
             {
-                label = value2;
+                label = labelvalue;
             }
-            string value3 = null;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Description", ref value3))
+            string descriptionvalue = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "Description", ref descriptionvalue))
             {
-                description = value3;
+                description = descriptionvalue;
             }
-            Int32 value4 = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, machinepath, "ShowMessage", ref value4))
+            Int32 showvalue = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, registrypath, "ShowMessage", ref showvalue))
             {
-                showmessage = Convert.ToBoolean(value4);
+                showmessage = Convert.ToBoolean(showvalue);
             }
         }
 
@@ -113,14 +113,14 @@ namespace SmartKeySettings
         public bool SetMessageValue()
         {
             // Stored as DWORD 1 or 0.
-            return Utililty.WriteRegistry(RegistryRoot.HKCU, machinepath, "ShowMessage", Convert.ToInt32(showmessage));
+            return Utililty.WriteRegistry(RegistryRoot.HKCU, registrypath, "ShowMessage", Convert.ToInt32(showmessage));
         }
 
         private bool IsHide()
         {
             // Hidden only when the HKLM value exists and is nonzero.
             Int32 value = 0;
-            return Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Hide", ref value) && Convert.ToBoolean(value);
+            return Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "Hide", ref value) && Convert.ToBoolean(value);
         }
     }
 }

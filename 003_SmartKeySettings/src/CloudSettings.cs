@@ -38,34 +38,33 @@ namespace SmartKeySettings
 
         public void GetDefaultSettings()
         {
-            string value4 = "";
+            string defaultappvalue = "";
             // A null value name reads the key's default value.
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, @"Software\Evritra\SmartKey\Application\Cloud", null, ref value4))
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, @"Software\Evritra\SmartKey\Application\Cloud", null, ref defaultappvalue))
             {
-                defaultapp = value4;
+                defaultapp = defaultappvalue;
             }
 
-            Int32 value3 = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, @"Software\Evritra\SmartKey\Cloud", "ShowMessage", ref value3))
+            Int32 showvalue = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, @"Software\Evritra\SmartKey\Cloud", "ShowMessage", ref showvalue))
             {
-                showmessage = Convert.ToBoolean(value3);
+                showmessage = Convert.ToBoolean(showvalue);
             }
 
-            List<string> list1 = new List<string>();
+            List<string> appsubkeys = new List<string>();
             // applist is replaced only on success. On failure it keeps its earlier contents, which
             // are empty on a fresh instance.
-            if (Utililty.GetSubKeyList(RegistryRoot.HKCU, Setting.Cloud, @"Software\Evritra\SmartKey\Application\Cloud", ref list1))
+            if (Utililty.GetSubKeyList(RegistryRoot.HKCU, Setting.Cloud, @"Software\Evritra\SmartKey\Application\Cloud", ref appsubkeys))
             {
-                applist = list1;
+                applist = appsubkeys;
             }
         }
 
         public bool SetCurrentValues()
         {
             bool retstatus = true;
-            string value = defaultapp;
             // Writes defaultapp as the default value of the same key it was read from.
-            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, "Software\\Evritra\\SmartKey\\Application\\Cloud",null, value))
+            if (!Utililty.WriteRegistry(RegistryRoot.HKCU, "Software\\Evritra\\SmartKey\\Application\\Cloud",null, defaultapp))
             {
                 retstatus = false;
             }

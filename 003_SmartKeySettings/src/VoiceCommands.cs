@@ -9,7 +9,7 @@ namespace SmartKeySettings
     /// </summary>
     class VoiceCommands
     {
-        private const string machinepath = @"Software\Evritra\SmartKey\Voice";
+        private const string registrypath = @"Software\Evritra\SmartKey\Voice";
 
         private string dainstallpath;
         private string dainstallerpath;
@@ -64,35 +64,35 @@ namespace SmartKeySettings
         /// </summary>
         public void GetDefaultSettings()
         {
-            string value = null;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "AppPath", ref value))
+            string installpathvalue = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "AppPath", ref installpathvalue))
             {
-                dainstallpath = value;
+                dainstallpath = installpathvalue;
             }
-            string value1 = null;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "InstallerPath", ref value1))
+            string installerpathvalue = null;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "InstallerPath", ref installerpathvalue))
             {
-                dainstallerpath = value1;
+                dainstallerpath = installerpathvalue;
             }
-            Int32 value2 = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "CurrentLangSupported", ref value2))
+            Int32 currentlangvalue = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "CurrentLangSupported", ref currentlangvalue))
             {
-                currentlangsupported = Convert.ToBoolean(value2);
+                currentlangsupported = Convert.ToBoolean(currentlangvalue);
             }
-            Int32 value3 = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "LangSupported", ref value3))
+            Int32 langvalue = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "LangSupported", ref langvalue))
             {
-                langsupported = Convert.ToBoolean(value3);
+                langsupported = Convert.ToBoolean(langvalue);
             }
-            Int32 value4 = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "MultipleLangSystem", ref value4))
+            Int32 multiplelangvalue = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "MultipleLangSystem", ref multiplelangvalue))
             {
-                multiplelangsystem = Convert.ToBoolean(value4);
+                multiplelangsystem = Convert.ToBoolean(multiplelangvalue);
             }
-            Int32 value5 = 0;
-            if (Utililty.ReadRegistry(RegistryRoot.HKCU, machinepath, "ShowMessage", ref value5))
+            Int32 showvalue = 0;
+            if (Utililty.ReadRegistry(RegistryRoot.HKCU, registrypath, "ShowMessage", ref showvalue))
             {
-                showmessage = Convert.ToBoolean(value5);
+                showmessage = Convert.ToBoolean(showvalue);
             }
         }
 
@@ -112,14 +112,14 @@ namespace SmartKeySettings
         public bool SetMessageValue()
         {
             // Stored as DWORD 1 or 0.
-            return Utililty.WriteRegistry(RegistryRoot.HKCU, machinepath, "ShowMessage", Convert.ToInt32(showmessage));
+            return Utililty.WriteRegistry(RegistryRoot.HKCU, registrypath, "ShowMessage", Convert.ToInt32(showmessage));
         }
 
         private bool IsHide()
         {
             // Hidden only when the HKLM value exists and is nonzero.
             Int32 value = 0;
-            return Utililty.ReadRegistry(RegistryRoot.HKLM, machinepath, "Hide", ref value) && Convert.ToBoolean(value);
+            return Utililty.ReadRegistry(RegistryRoot.HKLM, registrypath, "Hide", ref value) && Convert.ToBoolean(value);
         }
     }
 }
