@@ -35,7 +35,7 @@ namespace dfraddapp
         /// Backing delegate for PropertyChanged. Only DeleteImg raises it, so changes to the other
         /// properties do not refresh rows that are already shown.
         /// </summary>
-        private PropertyChangedEventHandler PostHelpTextChanged; // property changed handlers
+        private PropertyChangedEventHandler propertychanged; // property changed handlers
         private BitmapImage deleteimg;
 
         public BitmapImage AppIcon
@@ -94,8 +94,7 @@ namespace dfraddapp
         {
             get
             {
-                string buttonname = "Delete " + appname;
-                return buttonname;
+                return "Delete " + appname;
             }
         }
 
@@ -103,8 +102,7 @@ namespace dfraddapp
         {
             get
             {
-                string appdeletename = APP_PROPERTIES.strdelete;
-                return appdeletename;
+                return APP_PROPERTIES.strdelete;
             }
         }
 
@@ -116,31 +114,31 @@ namespace dfraddapp
         {
             add
             {
-                PropertyChangedEventHandler helptextChanged = PostHelpTextChanged;
-                PropertyChangedEventHandler compareHelpTextChanged;
+                PropertyChangedEventHandler handler = propertychanged;
+                PropertyChangedEventHandler comparehandler;
 
                 do
                 {
-                    compareHelpTextChanged = helptextChanged;
-                    PropertyChangedEventHandler newHelpTextChanged = (PropertyChangedEventHandler)Delegate.Combine(compareHelpTextChanged, value);
-                    helptextChanged = System.Threading.Interlocked.CompareExchange(ref PostHelpTextChanged, newHelpTextChanged, compareHelpTextChanged);
+                    comparehandler = handler;
+                    PropertyChangedEventHandler combinedhandler = (PropertyChangedEventHandler)Delegate.Combine(comparehandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref propertychanged, combinedhandler, comparehandler);
 
-                } while (helptextChanged != compareHelpTextChanged);
+                } while (handler != comparehandler);
             }
 
             // Lock-free remove, using the same retry as add.
             remove
             {
-                PropertyChangedEventHandler helptextChanged = PostHelpTextChanged;
-                PropertyChangedEventHandler compareHelpTextChanged;
+                PropertyChangedEventHandler handler = propertychanged;
+                PropertyChangedEventHandler comparehandler;
 
                 do
                 {
-                    compareHelpTextChanged = helptextChanged;
-                    PropertyChangedEventHandler removeHelpTextChanged = (PropertyChangedEventHandler)Delegate.Remove(compareHelpTextChanged, value);
-                    helptextChanged = System.Threading.Interlocked.CompareExchange(ref PostHelpTextChanged, removeHelpTextChanged, compareHelpTextChanged);
+                    comparehandler = handler;
+                    PropertyChangedEventHandler remaininghandler = (PropertyChangedEventHandler)Delegate.Remove(comparehandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref propertychanged, remaininghandler, comparehandler);
 
-                } while (helptextChanged != compareHelpTextChanged);
+                } while (handler != comparehandler);
             }
         }
 
@@ -154,9 +152,9 @@ namespace dfraddapp
             {
                 deleteimg = value;
 
-                if (PostHelpTextChanged != null)
+                if (propertychanged != null)
                 {
-                    PostHelpTextChanged(this, new PropertyChangedEventArgs("DeleteImg"));
+                    propertychanged(this, new PropertyChangedEventArgs("DeleteImg"));
                 }
             }
         }
@@ -164,9 +162,7 @@ namespace dfraddapp
         // convert modeapp property's appname to string
         public override string ToString()
         {
-            string result = this.AppName;
-
-            return result;
+            return this.AppName;
         }
 
         public ModeApp()
@@ -288,11 +284,11 @@ namespace dfraddapp
                         }
                         else
                         {
-                            BitmapImage BI = Utililty.GetFileIcon(modeapp.AppPath, IconSize.Large);
+                            BitmapImage fileicon = Utililty.GetFileIcon(modeapp.AppPath, IconSize.Large);
 
-                            if (BI != null)
+                            if (fileicon != null)
                             {
-                                modeapp.AppIcon = BI;
+                                modeapp.AppIcon = fileicon;
                             }
                             else
                             {
