@@ -23,9 +23,7 @@ namespace Package_ThinkHotkeyPackage
         /// </summary>
         public string HandleEvent(string eventReaction)
         {
-            string response = null;	
-            response = _pluginEntryWrapper.HandleEvent(eventReaction);
-            return response;
+            return _pluginEntryWrapper.HandleEvent(eventReaction);
         }
 
 		private Boolean TempResponseFunction(String input)
@@ -39,9 +37,7 @@ namespace Package_ThinkHotkeyPackage
         /// </summary>
         public string HandleAppRequest(string contractRequestXml, Func<string, bool> responseFunction, WaitHandle cancelEvent)
         {
-            string response = null;
-			response = _pluginEntryWrapper.HandleAppRequest(contractRequestXml, responseFunction, cancelEvent);
-			return response;	
+            return _pluginEntryWrapper.HandleAppRequest(contractRequestXml, responseFunction, cancelEvent);
         }
     }
 }
