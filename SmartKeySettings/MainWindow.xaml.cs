@@ -21,11 +21,11 @@ namespace SmartKeySettings
     public partial class MainWindow : Window, INotifyPropertyChanged
     {
         /// <summary>
-        /// rowtype starts at Basic, the enum's first member, which matches the XAML where the
+        /// rowwindowtype starts at Basic, the enum's first member, which matches the XAML where the
         /// advanced pane starts hidden.
         /// </summary>
         private enum ROW_WINDOW_TYPE { Basic, Advanced };
-        ROW_WINDOW_TYPE rowtype;
+        ROW_WINDOW_TYPE rowwindowtype;
         ListViewDragDropManager<Row> dragMgr = null;
 
         ObservableCollection<Row> rows;
@@ -190,19 +190,19 @@ namespace SmartKeySettings
         /// </summary>
         private void btnrowSettings_Click(object sender, RoutedEventArgs e)
         {
-            if (rowtype == ROW_WINDOW_TYPE.Basic)
+            if (rowwindowtype == ROW_WINDOW_TYPE.Basic)
             {
                 stkrowbasic.Visibility = Visibility.Hidden;
                 stkrowadvanced.Visibility = Visibility.Visible;
                 rowadvdynamicmodecheck.IsChecked = rowdynamicmodecheck.IsChecked;
-                rowtype = ROW_WINDOW_TYPE.Advanced;
+                rowwindowtype = ROW_WINDOW_TYPE.Advanced;
             }
             else
             {
                 stkrowadvanced.Visibility = Visibility.Hidden;
                 stkrowbasic.Visibility = Visibility.Visible;
                 rowdynamicmodecheck.IsChecked = rowadvdynamicmodecheck.IsChecked;
-                rowtype = ROW_WINDOW_TYPE.Basic;
+                rowwindowtype = ROW_WINDOW_TYPE.Basic;
             }
         }
 
@@ -291,7 +291,7 @@ namespace SmartKeySettings
                         stkrowbasic.Visibility = Visibility.Hidden;
                         stkrowadvanced.Visibility = Visibility.Visible;
                         rowadvdynamicmodecheck.IsChecked = rowdynamicmodecheck.IsChecked;
-                        rowtype = ROW_WINDOW_TYPE.Advanced;
+                        rowwindowtype = ROW_WINDOW_TYPE.Advanced;
                         break;
                     case "/camera_nosupportedapp":
                         tabindex = MainTabIndex.CameraGesture;
@@ -1095,7 +1095,7 @@ namespace SmartKeySettings
         /// </summary>
         private void btnrowapply_Click(object sender, RoutedEventArgs e)
         {
-            if (rowtype == ROW_WINDOW_TYPE.Basic)
+            if (rowwindowtype == ROW_WINDOW_TYPE.Basic)
             {
                 if (this.rowdynamicmodecheck.IsChecked == true)
                 {
